@@ -1,0 +1,8 @@
+/// <summary>
+/// Each value pairs a store with an iOS edition, as its name states.
+/// </summary>
+public enum AppType
+{
+	GooglePlay_iOsFree,
+	Amazon_iOsFull
+}

@@ -102,7 +102,7 @@ public class UIController : MonoBehaviour
         }
 
         // Holds the 0.2× tint until five seconds after the player's last damage.
-        while (playerController.Instance.LastDamage + 5 > Time.time)
+        while (playerController.Instance.LastDamage < 5)
         {
             yield return 0;
         }

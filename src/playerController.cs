@@ -97,8 +97,8 @@ public class playerController : MonoBehaviour
                         // skipped.
                         if (c.index != GameController.Instance.levelStats.boughtChallenge && c.noDamage)
                         {
-                            bool cond1 = (c.neededTime <= (lastDamage - savedStats.time));
-                            bool cond2 = (c.neededDistance <= (lastDamageDistance - savedStats.distance));
+                            bool cond1 = (c.neededTime <= lastDamage);
+                            bool cond2 = (c.neededDistance <= (savedStats.distance - lastDamageDistance));
 
                             if (cond1)
                             {
@@ -111,8 +111,7 @@ public class playerController : MonoBehaviour
                     }
 
 
-                    // The hit resets the no-damage stretch to the current time and distance.
-                    lastDamage = Time.time;
+                    // The hit restarts the no-damage stretch at the current distance.
                     lastDamageDistance = savedStats.distance;
                     GameController.Instance.levelStats.noDamage = false;
                     hitSound.Play();
@@ -122,7 +121,7 @@ public class playerController : MonoBehaviour
                 health = value;
                 if (health < saveOldHealth)
                 {
-                    // Taking damage overwrites the time stamp set above with 0.
+                    // Taking damage restarts the seconds since the last hit.
                     lastDamage = 0;
                 }
                 if (health > healthMax)

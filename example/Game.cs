@@ -39,11 +39,12 @@ public static class Game
     // As a button wired to METHOD of a component on the active object NAME, then one frame.
     static void Tap(string name, string method, string arg)
     {
-        var target = GameObject.Find(name);
-        var m = target?.GetComponents<MonoBehaviour>().Select(c => (c, m: c.GetType().GetMethod(method))).FirstOrDefault(p => p.m != null);
-        if (m?.m == null) { Console.WriteLine("nothing to tap: " + name + " " + method); return; }
-        object[] args = arg == null ? null : new object[] { int.TryParse(arg, out int i) ? i : arg };
-        m.Value.m.Invoke(m.Value.c, args);
+        object[] args = arg == null ? new object[0] : new object[] { int.TryParse(arg, out int i) ? i : arg };
+        var call = GameObject.Find(name)?.GetComponents<MonoBehaviour>()
+            .SelectMany(c => c.GetType().GetMethods().Where(m => m.Name == method).Select(m => (c, m)))
+            .FirstOrDefault(p => p.m.GetParameters().Select(x => x.ParameterType).SequenceEqual(args.Select(a => a.GetType())));
+        if (call?.m == null) { Console.WriteLine("nothing to tap: " + name + " " + method); return; }
+        call.Value.m.Invoke(call.Value.c, args);
         Engine.Run(1, Frame);
     }
 

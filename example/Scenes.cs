@@ -58,6 +58,7 @@ public static class Scenes
         {
             shop.models[i] = Obj("Character" + i, shopPanel);
             shop.characterSprite[i] = Obj("CharacterCard" + i, shopPanel);
+            shop.characterSprite[i].SetActive(i == 0);
         }
         shop.modelsPrice = new[] { 0, 500, 1000 };
         shop.boughtModels = new bool[3];
@@ -95,7 +96,8 @@ public static class Scenes
         gc.selectedChallenges = Challenges();
         gc.soundSouce = gc.gameObject.AddComponent<AudioSource>();
         gc.soundClip = new[] { new AudioClip(), new AudioClip() };
-        gc.maxChasers = 5;
+        gc.maxChasers = 4;
+        CharacterController.groundHalfSide = 50;
         gc.coinPrefab = Coin();
 
         var ui = Obj("UIController").AddComponent<UIController>();
@@ -159,9 +161,9 @@ public static class Scenes
         building.coinPos = Obj("CoinAnchor", building.gameObject, new Vector3(0, 5, 15)).transform;
         building.coinObj = gc.coinPrefab;
         building.buildCrashed = Prefab("Ruins");
-        Build("Prop", new Vector3(0, 0, 30), ObjectType.Object, 1, 1, crash);
-        Build("SolidProp", new Vector3(0, 0, 38), ObjectType.SolidObject, 1, 1, crash);
-        var car = Build("Car", new Vector3(0, 0, 60), ObjectType.Car, 1, 1.5f, crash);
+        Build("Prop", new Vector3(0, 0, 24), ObjectType.Object, 1, 1, crash);
+        Build("SolidProp", new Vector3(0, 0, 30), ObjectType.SolidObject, 1, 1, crash);
+        var car = Build("Car", new Vector3(0, 0, 45), ObjectType.Car, 1, 1.5f, crash);
         car.gameObject.tag = "car";
         car.transform.rotation = Quaternion.Euler(new Vector3(0, 180, 0));
         car.gameObject.AddComponent<aiPasiveCar>().speed = 1;
@@ -175,7 +177,7 @@ public static class Scenes
     }
 
     static List<Challenge> Challenges() => new List<Challenge> {
-        new Challenge { index = 0, name = "Run 100 m without a hit", skipPrice = 50, noDamage = true, neededTime = 10, neededDistance = 100 },
+        new Challenge { index = 0, name = "Run 10 m in 3 s without a hit", skipPrice = 50, noDamage = true, neededTime = 3, neededDistance = 10 },
         new Challenge { index = 1, name = "Wreck a building", skipPrice = 100 },
         new Challenge { index = 2, name = "Hatch a chick", skipPrice = 200 } };
 
@@ -192,7 +194,7 @@ public static class Scenes
         var coin = Prefab("Coin");
         coin.AddComponent<coin>();
         var trigger = coin.AddComponent<BoxCollider>();
-        (trigger.isTrigger, trigger.radius) = (true, 1);
+        (trigger.isTrigger, trigger.radius) = (true, 1.5f);
         return coin;
     }
 

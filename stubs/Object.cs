@@ -145,12 +145,16 @@ namespace UnityEngine
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
-        /// <summary>Destroys every object not kept by DontDestroyOnLoad and builds the scene anew.</summary>
+        /// <summary>
+        /// Destroys every object not kept by DontDestroyOnLoad and builds the scene anew; it starts before
+        /// any input reaches it, as Unity's Start comes before the Update that handles input.
+        /// </summary>
         public static void Load(int index)
         {
             sceneToLoad = -1;
             foreach (var g in objects.Where(g => g.transform.parent == null && !g.kept).ToList()) Kill(g);
             Scenes[index]();
+            StartAll();
         }
 
         public static void Run(int frames, float seconds = 0.02f)
@@ -161,7 +165,7 @@ namespace UnityEngine
         /// <summary>Forgets every object, pref, timer and seed, for a test.</summary>
         public static void Reset()
         {
-            foreach (var g in objects.ToList()) g.destroyed = true;
+            foreach (var o in objects.SelectMany(g => g.components.Prepend<Object>(g))) o.destroyed = true;
             objects.Clear(); routines.Clear(); doomed.Clear(); touching.Clear();
             PlayerPrefs.DeleteAll();
             Time.time = Time.deltaTime = 0; Time.timeScale = 1; Time.renderedFrameCount = 0;
@@ -176,13 +180,19 @@ namespace UnityEngine
             Time.time += Time.deltaTime;
             Time.renderedFrameCount++;
             Contacts();
-            var live = Object.FindObjectsOfType<Behaviour>().Where(b => b.enabled).ToList();
-            foreach (var b in live.Where(b => !b.started && b.enabled && b && b.gameObject.activeInHierarchy)) { b.started = true; Send(b, "Start"); }
-            foreach (var b in live.Where(b => b.started && b.enabled && b.gameObject.activeInHierarchy)) Send(b, "Update");
+            foreach (var b in StartAll().Where(b => b.enabled && b.gameObject.activeInHierarchy)) Send(b, "Update");
             foreach (var c in routines.ToList()) if (c.frame != Time.renderedFrameCount) Step(c);
             routines.RemoveAll(c => c.done);
             foreach (var d in doomed.Where(d => d.at <= Time.time).ToList()) { doomed.Remove(d); Kill(d.target); }
             if (sceneToLoad >= 0) Load(sceneToLoad);
+        }
+
+        // Start once, before the first Update, for each enabled behaviour on an active object.
+        static List<Behaviour> StartAll()
+        {
+            var live = Object.FindObjectsOfType<Behaviour>().Where(b => b.enabled).ToList();
+            foreach (var b in live.Where(b => !b.started && b.enabled && b && b.gameObject.activeInHierarchy)) { b.started = true; Send(b, "Start"); }
+            return live;
         }
 
         internal static void Step(Coroutine c)

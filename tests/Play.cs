@@ -26,4 +26,14 @@ public abstract class Play
     protected static T Get<T>(string name) => GameObject.Find(name).GetComponent<T>();
 
     protected static bool Shown(string name) => GameObject.Find(name) != null;
+
+    protected static shopManager Shop => shopManager.Instance;
+
+    protected static playerController Player => playerController.Instance;
+
+    // Runs straight into the building ahead three times (with the reset's seed it lets out chasers).
+    protected static void WreckTheBuilding() => Do("tap MenuController _StartGame", "drag 0 100", "wait 2.9", "release");
+
+    // Turns about, runs off the edge of the town and sinks until the lose panel shows.
+    protected static void Drown() => Do("tap MenuController _StartGame", "drag 100 0", "wait 1.5", "drag 0 100", "wait 7.5", "release");
 }

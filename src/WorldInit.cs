@@ -46,7 +46,7 @@ public class WorldInit : MonoBehaviour {
         {
             Instantiate(GBNHZShowCarry);
             // The flag is reset only when no GBNHZshow exists yet.
-            PlayerPrefs.SetInt("InShop", 0);
+            PlayerPrefs.SetInt("inShop", 0);
         }
         // Only this component is removed; its GameObject stays.
         Destroy(this);

@@ -279,7 +279,7 @@ public class playerController : MonoBehaviour
 
 
         //Move Position
-        moveDirection = (runDirection + jumpDirection) - transform.up * 5;
+        moveDirection = (runDirection + jumpDirection) - transform.up * 5 + bounceDirection * bounceWeight;
 
         //Distance
         GameController.Instance.levelStats.distance += (runDirection.magnitude * Time.deltaTime) / 3.1f;
@@ -413,6 +413,8 @@ public class playerController : MonoBehaviour
             bounceWeight = (t - Time.time) / duration;
             yield return 0;
         }
+        // The loop leaves the weight at or below 0; at 0 the push ends with the bounce.
+        bounceWeight = 0;
 	 	bounceCoroutine = null;
     }
 
@@ -489,7 +491,23 @@ public class playerController : MonoBehaviour
             Regenerate();
             RegenerateAllEgg();
         }
+        else if (coll.GetComponent<coin>() != null)
+        {
+            // A coin touched is gone and adds one to the coins that the shop spends.
+            Destroy(coll.gameObject);
+            PlayerPrefs.SetInt("money", PlayerPrefs.GetInt("money", 0) + 1);
+        }
 
+    }
+    void OnCollisionEnter(Collision collision)
+    {
+        // Running into a build damages it and bounces the player back.
+        build target = collision.gameObject.GetComponent<build>();
+        if (target != null)
+        {
+            target.Damage(1);
+            Bounce(collision.contacts[0], 2);
+        }
     }
     public void RemoveTargets(GameObject target)
     {

@@ -180,7 +180,7 @@ namespace UnityEngine
             Time.time += Time.deltaTime;
             Time.renderedFrameCount++;
             Contacts();
-            foreach (var b in StartAll().Where(b => b.enabled && b.gameObject.activeInHierarchy)) Send(b, "Update");
+            foreach (var b in StartAll().Where(b => b.started && b.enabled && b.gameObject.activeInHierarchy)) Send(b, "Update");
             foreach (var c in routines.ToList()) if (c.frame != Time.renderedFrameCount) Step(c);
             routines.RemoveAll(c => c.done);
             foreach (var d in doomed.Where(d => d.at <= Time.time).ToList()) { doomed.Remove(d); Kill(d.target); }

@@ -86,6 +86,7 @@ public class RoundTests : Play
         Do("tap MenuController _StartGame", "wait 1");
         var rotor = Object.FindObjectOfType<heli>().transform;
         Assert.Equal(new Vector3(0, 20, 40), rotor.position);
+        Assert.Equal("EnemyBox", rotor.parent.parent.gameObject.name);
         Assert.NotEqual(Quaternion.identity, rotor.rotation);
         Assert.Equal(140, GameObject.Find("Bullet").transform.position.z, 0);
         Assert.Equal(44, GameObject.Find("Car").transform.position.z, 1);

@@ -88,10 +88,24 @@ public class ChaserTests : Play
         Assert.Equal(Vector3.one, GameObject.Find("Heart").transform.localScale);
         Do("wait 3");
         Assert.Equal(3, Player.attakers.Count);
-        Assert.True(Player.health < 100 && Player.health % 15 == 10);
+        // Each bite takes 5.
+        Assert.True(Player.health < 100);
+        Assert.Equal(0, (100 - Player.health) % 5);
         Assert.Equal(Player.health / 100, Get<Image>("HealthBar").fillAmount);
         Assert.True(Get<Image>("DamageOverlay").color.a > 0);
         Assert.True(GameObject.Find("Heart").transform.localScale.x > 1);
+    }
+
+    [Fact]
+    public void AWormRestoresHealthAndEgg()
+    {
+        WreckTheBuilding();
+        Do("wait 3");
+        float health = Player.health;
+        Do("drag 0 -100", "wait 1", "release");
+        Assert.False(Shown("Worm"));
+        Assert.True(Player.health > health);
+        Assert.True(Player.Egg > 90);
     }
 
     [Fact]
@@ -116,7 +130,8 @@ public class ChaserTests : Play
         var gc = GameController.Instance;
         var firstChaser = gc.chasersList[0];
         Do("drag 0 100", "wait 2");
-        Assert.False(Get<Rigidbody>("Prop").constraints == RigidbodyConstraints.FreezeAll);
+        var prop = Get<Rigidbody>("Prop");
+        Assert.True(prop.useGravity && prop.constraints == RigidbodyConstraints.None);
 
         Do("wait 5");
         Assert.False(Shown("Prop") || Shown("SolidProp"));

@@ -97,6 +97,7 @@ public static class Scenes
         gc.soundSouce = gc.gameObject.AddComponent<AudioSource>();
         gc.soundClip = new[] { new AudioClip(), new AudioClip() };
         gc.maxChasers = 4;
+        // The town: ground of half side 50 around the start.
         CharacterController.groundHalfSide = 50;
         gc.coinPrefab = Coin();
 

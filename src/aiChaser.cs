@@ -157,7 +157,7 @@ public	class	aiChaser	: MonoBehaviour
 	{
 		// Every 30th rendered frame the model is snapped back onto this object, undoing drift from
 		// animation.
-		if(Time.renderedFrameCount % 30 == 0)
+		if(Time.renderedFrameCount % 30 == 0 && model != null)
 		{
 			model.transform.localPosition = Vector3.zero;
 			model.transform.localEulerAngles = Vector3.zero;

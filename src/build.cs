@@ -83,7 +83,7 @@ public class build : MonoBehaviour {
 
                 }
 
-                this.gameObject.transform.rotation = Quaternion.Lerp(startScale, Quaternion.EulerAngles(new Vector3(transform.eulerAngles.x, startScale.eulerAngles.y + 0.1f, transform.eulerAngles.z)), forceAmount);
+                this.gameObject.transform.rotation = Quaternion.Lerp(startScale, Quaternion.Euler(new Vector3(transform.eulerAngles.x, startScale.eulerAngles.y + 0.1f, transform.eulerAngles.z)), forceAmount);
 
 
             } else {

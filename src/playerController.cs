@@ -281,12 +281,11 @@ public class playerController : MonoBehaviour
         //Move Position
         moveDirection = (runDirection + jumpDirection) - transform.up * 5 + bounceDirection * bounceWeight;
 
-        //Distance
-        GameController.Instance.levelStats.distance += (runDirection.magnitude * Time.deltaTime) / 3.1f;
-
-        // Movement is held while the summon animation plays, 1.5 s after an egg is laid.
+        // Movement and distance are held while the summon animation plays, 1.5 s after an egg is laid.
         if (currentSummonTime > summonAnimTime)
         {
+            //Distance
+            GameController.Instance.levelStats.distance += (runDirection.magnitude * Time.deltaTime) / 3.1f;
             Move();
         }
 

@@ -163,7 +163,7 @@ public class shopManager : MonoBehaviour
 
 	public void _EnterInShop(){
 
-		idModelSelected = idModel;
+		_ChangeSelected (idModel - idModelSelected);
 
 		if (boughtModels [idModel] == true) {
 			price.SetActive (false);

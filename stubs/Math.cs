@@ -49,9 +49,6 @@ namespace UnityEngine
         public static Quaternion Euler(Vector3 e) =>
             AngleAxis(e.y, Vector3.up) * AngleAxis(e.x, new Vector3(1, 0, 0)) * AngleAxis(e.z, Vector3.forward);
 
-        // Unity's obsolete form takes radians.
-        public static Quaternion EulerAngles(Vector3 radians) => Euler(radians * Mathf.Rad2Deg);
-
         public Vector3 eulerAngles
         {
             get

@@ -64,6 +64,11 @@ public class ShopTests : Play
         Do("tap GameController _LeaveRound 1");
         Assert.True(Shop.boughtModels[1]);
         Assert.Equal(1, Shop.idModel);
+
+        // Browsed away, then back into the shop: the picked character shows again.
+        Do("tap ShopManager _ChangeSelected -1", "tap ShopManager _EnterInShop");
+        Assert.Equal("SELECTED", Shop.btnBuyText.text);
+        Assert.True(Shop.characterSprite[1].activeSelf && !Shop.characterSprite[2].activeSelf);
     }
 
     [Fact]

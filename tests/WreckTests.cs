@@ -31,6 +31,8 @@ public class WreckTests : Play
         Assert.Equal((1, 250, 3), (gc.levelStats.buildings, gc.score, gc.chasersList.Count));
         Assert.True(Shown("CrashEffect(Clone)") && Shown("Ruins(Clone)"));
         Assert.True(building.transform.position.y < 0);
+        // The sinking building wobbles by at most 0.1 degree about its own axis.
+        Assert.InRange(building.transform.eulerAngles.y, 0, 0.1f);
         Do("wait 7");
         Assert.False(Shown("Building"));
     }

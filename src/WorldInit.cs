@@ -18,7 +18,7 @@ public class WorldInit : MonoBehaviour {
         for (int i = 0; i < dontDestroyOnLoadPrefabs.Length; i++)
         {
             if (!instantiatedObjects.Contains(dontDestroyOnLoadPrefabs[i])) {
-                GameObject temp = Instantiate(dontDestroyOnLoadPrefabs[i]) as GameObject;
+                GameObject temp = Instantiate(dontDestroyOnLoadPrefabs[i]);
                 DontDestroyOnLoad(temp);
                 // The prefab asset, not the clone, is recorded, so the static list stops each
                 // persistent prefab from spawning again on later scene loads, and duplicate
@@ -31,7 +31,7 @@ public class WorldInit : MonoBehaviour {
         {
             if (prefabs[i] != null)
             {
-                GameObject temp = Instantiate(prefabs[i]) as GameObject;
+                Instantiate(prefabs[i]);
             }
         }
         if (randomSpawn != null && randomSpawn.Length > 0)

@@ -107,7 +107,7 @@ public	class	aiChaser	: MonoBehaviour
 		{
 			int modelKey = Random.Range(0, models.Length);
 			
-			model = Instantiate(models[modelKey]) as GameObject;
+			model = Instantiate(models[modelKey]);
 			
 			// Models at index 11 or higher count as female.
 			isMale = modelKey > 10 ? false : true;
@@ -310,26 +310,26 @@ public	class	aiChaser	: MonoBehaviour
 		enabled = false;
 
         
-		GameObject d = Instantiate(deathParticles, transform.position + Vector3.up * 0.5f, Quaternion.identity) as GameObject;
+		GameObject d = Instantiate(deathParticles, transform.position + Vector3.up * 0.5f, Quaternion.identity);
 		d.transform.localScale = Vector3.one * 2;
 		Quaternion rot1 = new Quaternion();
 		rot1.eulerAngles = new Vector3(-90, 0, 0);
-		GameObject d2 = Instantiate(deathParticles2, transform.position, rot1) as GameObject;
+		GameObject d2 = Instantiate(deathParticles2, transform.position, rot1);
 		
         if(nameBot == "Man")
         {
                 if (isMale)
                 {
-			GameObject s = Instantiate(screamMale, transform.position, Quaternion.identity) as GameObject;
+			Instantiate(screamMale, transform.position, Quaternion.identity);
                 }
                 else
                 {
-			GameObject s = Instantiate(screamFemale, transform.position, Quaternion.identity) as GameObject;
+			Instantiate(screamFemale, transform.position, Quaternion.identity);
                 }
         }
         else if(nameBot == "Dog")
         {
-		GameObject s = Instantiate(screamDog, transform.position, Quaternion.identity) as GameObject;
+		Instantiate(screamDog, transform.position, Quaternion.identity);
         }
 		
 		Destroy(d,1);Destroy(d2,10);

@@ -35,7 +35,7 @@ public class build : MonoBehaviour {
 
         // randomly determine whether or not this object gets a coin
         if (haveCoin && Random.Range(0, 100) < 50) {
-            GameObject g = Instantiate(coinObj, coinPos.position, Quaternion.identity) as GameObject;
+            GameObject g = Instantiate(coinObj, coinPos.position, Quaternion.identity);
             g.transform.SetParent(coinPos);
         }
 
@@ -125,15 +125,15 @@ public class build : MonoBehaviour {
                 GetComponent<BoxCollider>().enabled = false;
 
                 // Spawn the broken building
-                GameObject g = Instantiate(buildCrashed, transform.position, transform.rotation) as GameObject;
+                Instantiate(buildCrashed, transform.position, transform.rotation);
 
                 // Spawn the crash effect
-                GameObject h = Instantiate(crashPart, transform.position, transform.rotation) as GameObject;
+                GameObject h = Instantiate(crashPart, transform.position, transform.rotation);
                 Destroy(h, 3f);
             } else if (type == ObjectType.Car) {    // if item is a car
                 GameController.Instance.levelStats.cars++;
                 // Spawn the crash effect
-                GameObject h = Instantiate(crashPart, transform.position, crashPart.transform.localRotation) as GameObject;
+                GameObject h = Instantiate(crashPart, transform.position, crashPart.transform.localRotation);
                 Destroy(h, 3f);
 
                 aiPasiveCar car = GetComponent<aiPasiveCar>();
@@ -169,7 +169,7 @@ public class build : MonoBehaviour {
                         GameController.Instance.chasersList.RemoveAt(0);
                     }
 
-					GameObject chaserObj = Instantiate(GameController.Instance.chasers.RandomItem(), transform.position, Quaternion.identity) as GameObject;
+					GameObject chaserObj = Instantiate(GameController.Instance.chasers.RandomItem(), transform.position, Quaternion.identity);
                     GameController.Instance.chasersList.Add(chaserObj);
                 }
             } else {

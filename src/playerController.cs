@@ -371,7 +371,7 @@ public class playerController : MonoBehaviour
         if (Egg == eggMax && !inWater)
         {
             Egg = 0;
-            GameObject egg = Instantiate(eggPrefab, transform.position + Vector3.up * 0.15f + transform.forward * -0.25f, new Quaternion() { eulerAngles = new Vector3(-90, 0, 0) });
+            Instantiate(eggPrefab, transform.position + Vector3.up * 0.15f + transform.forward * -0.25f, new Quaternion() { eulerAngles = new Vector3(-90, 0, 0) });
 
             anim.SetTrigger("Summon");
             currentSummonTime = 0;

@@ -61,7 +61,7 @@ public class shopManager : MonoBehaviour
 	public static shopManager Instance {
 		get {
 			if (instance == null) {
-				instance = FindObjectOfType (typeof(shopManager)) as shopManager;
+				instance = FindObjectOfType<shopManager> ();
 			}
 			return instance;
 		}

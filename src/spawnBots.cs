@@ -23,7 +23,7 @@ public class spawnBots : MonoBehaviour
 		if (heliSpawnTimer <= 0) {
 			// The integer Random.Range excludes its upper bound, so 12 never occurs.
 			heliSpawnTimer = Random.Range (3, 12);
-			var temp = Instantiate (helicopter [Random.Range (0, helicopter.Length)], heliSpawnPos [Random.Range (0, heliSpawnPos.Length)].position, Quaternion.identity) as GameObject;
+			var temp = Instantiate (helicopter [Random.Range (0, helicopter.Length)], heliSpawnPos [Random.Range (0, heliSpawnPos.Length)].position, Quaternion.identity);
 			temp.transform.SetParent (enemyBox);
 		} else {
 			heliSpawnTimer -= Time.deltaTime;

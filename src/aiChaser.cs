@@ -297,9 +297,9 @@ public	class	aiChaser	: MonoBehaviour
 		Condition = "Death";
 		playerController.Instance.RemoveTargets(gameObject);
 		
-		Vector3 loader = transform.position - player.position;
+		Vector3 fromPlayer = transform.position - player.position;
 		// 25 is 5 units squared; only deaths this close to the player reward health and Egg.
-		if(loader.sqrMagnitude < 25)
+		if(fromPlayer.sqrMagnitude < 25)
 		{
 			playerController.Instance.Health += 10;
 			playerController.Instance.Egg += 25;

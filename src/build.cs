@@ -16,7 +16,7 @@ public class build : MonoBehaviour {
     private float forceAmount;
     private float forceFactor;
 
-    private Quaternion startScale;
+    private Quaternion startRotation;
 
     private bool firstDamage = true;
 
@@ -47,7 +47,7 @@ public class build : MonoBehaviour {
         // then it is destroyed.
         height = -100;
         // Upright rotation saved so the collapse wobble can lerp away from it.
-        startScale = transform.rotation;
+        startRotation = transform.rotation;
 
         rb = GetComponent<Rigidbody>();
     }
@@ -55,15 +55,12 @@ public class build : MonoBehaviour {
 
     void Update() {
         if (health <= 0 && type == ObjectType.Building) {
-            Vector3 p = transform.position;
-
             if (transform.position.y > height) {
                 transform.position -= transform.up * Time.deltaTime * 15f;
                 if (haveCoin) {
-                    Vector3 coinPoss = coinPos.position;
                     // Once the coin anchor sinks to y 3 or lower it is unparented, so the coin
                     // stays behind instead of sinking with the building.
-                    if (coinPoss.y <= 3) {
+                    if (coinPos.position.y <= 3) {
                         coinPos.SetParent(null);
                     }
                 }
@@ -83,7 +80,7 @@ public class build : MonoBehaviour {
 
                 }
 
-                this.gameObject.transform.rotation = Quaternion.Lerp(startScale, Quaternion.Euler(new Vector3(transform.eulerAngles.x, startScale.eulerAngles.y + 0.1f, transform.eulerAngles.z)), forceAmount);
+                this.gameObject.transform.rotation = Quaternion.Lerp(startRotation, Quaternion.Euler(new Vector3(transform.eulerAngles.x, startRotation.eulerAngles.y + 0.1f, transform.eulerAngles.z)), forceAmount);
 
 
             } else {

@@ -89,7 +89,7 @@ public class playerController : MonoBehaviour
             {
                 if (health > value)
                 {
-                    LevelStats savedStats = GameController.Instance.levelStats;
+                    LevelStats stats = GameController.Instance.levelStats;
                     foreach (Challenge c in GameController.Instance.selectedChallenges)
                     {
                         // A no-damage challenge completes when the stretch since the last hit
@@ -97,22 +97,16 @@ public class playerController : MonoBehaviour
                         // skipped.
                         if (c.index != GameController.Instance.levelStats.boughtChallenge && c.noDamage)
                         {
-                            bool cond1 = (c.neededTime <= lastDamage);
-                            bool cond2 = (c.neededDistance <= (savedStats.distance - lastDamageDistance));
-
-                            if (cond1)
+                            if (c.neededTime <= lastDamage && c.neededDistance <= stats.distance - lastDamageDistance)
                             {
-                                if (cond2)
-                                {
-                                    c.isCompleted = true;
-                                }
+                                c.isCompleted = true;
                             }
                         }
                     }
 
 
                     // The hit restarts the no-damage stretch at the current distance.
-                    lastDamageDistance = savedStats.distance;
+                    lastDamageDistance = stats.distance;
                     GameController.Instance.levelStats.noDamage = false;
                     hitSound.Play();
                 }

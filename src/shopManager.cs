@@ -247,9 +247,8 @@ public class shopManager : MonoBehaviour
 	/// </summary>
 	public void _ChangeSelected(int side){
 	
-		int temp;
 		// Keeps the previous index so its sprite can be hidden after the move.
-		temp = idModelSelected;
+		int previousSelected = idModelSelected;
 
 		idModelSelected += side;
 
@@ -280,7 +279,7 @@ public class shopManager : MonoBehaviour
 		}
 
 		// characterSprite needs at least as many entries as boughtModels.
-		characterSprite [temp].SetActive (false);
+		characterSprite [previousSelected].SetActive (false);
 
 		characterSprite [idModelSelected].SetActive (true);
 

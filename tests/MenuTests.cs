@@ -6,7 +6,7 @@ using Xunit;
 public class MenuTests : Play
 {
     [Fact]
-    public void J1_LaunchShowsTheMenuWithItsChallengesAndKeepsOneAdCarrier()
+    public void LaunchShowsTheMenuWithItsChallengesAndKeepsOneAdCarrier()
     {
         Assert.Contains("OnLoadAds", log.ToString());
         Assert.True(Shown("Menu"));
@@ -21,7 +21,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J2_SkippingAChallengeTakesItsPriceAndLocksTheRows()
+    public void SkippingAChallengeTakesItsPriceAndLocksTheRows()
     {
         Do("tap MenuController SkipChallenge 1");
         Assert.False(PlayerPrefs.HasKey("skipChallenge"));
@@ -36,7 +36,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J3_StartingARoundLoadsTheTownAndRunsIt()
+    public void StartingARoundLoadsTheTownAndRunsIt()
     {
         Do("tap MenuController _StartGame", "wait 1");
         Assert.False(Shown("Menu"));
@@ -46,7 +46,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J6_TestButtonsGiveCoinsAndWipeTheSave()
+    public void TestButtonsGiveCoinsAndWipeTheSave()
     {
         Do("tap ShopManager Test1", "tap ShopManager BuyItem 0");
         Assert.Equal("9900", Get<Text>("Coins").text);

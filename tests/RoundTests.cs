@@ -6,7 +6,7 @@ using Xunit;
 public class RoundTests : Play
 {
     [Fact]
-    public void J8_TheJoystickRunsAndTurnsThePlayerWhoJumpsAndLands()
+    public void TheJoystickRunsAndTurnsThePlayerWhoJumpsAndLands()
     {
         Do("tap MenuController _StartGame", "drag 0 100", "wait 0.5");
         var body = Player.transform;
@@ -32,7 +32,7 @@ public class RoundTests : Play
     }
 
     [Fact]
-    public void J12_AFullEggHatchesAChickIntoTheFlock()
+    public void AFullEggHatchesAChickIntoTheFlock()
     {
         Do("tap MenuController _StartGame", "wait 1.5");
         Assert.Equal(0.1f, Get<Image>("EggBar").fillAmount, 2);
@@ -48,7 +48,7 @@ public class RoundTests : Play
     }
 
     [Fact]
-    public void J14_ADrownedPlayerLosesAndIsRevivedAtTheStart()
+    public void ADrownedPlayerLosesAndIsRevivedAtTheStart()
     {
         Drown();
         Assert.True(Shown("Lose"));
@@ -57,7 +57,7 @@ public class RoundTests : Play
 
         Do("tap Player Ressurect", "wait 0.1");
         Assert.True(Player.enabled);
-        Assert.Equal(100, Player.Health);
+        Assert.Equal(Player.healthMax, Player.Health);
         Assert.Equal(0, Player.transform.position.z, 0);
 
         Do("tap GameController _LeaveRound 0");
@@ -65,7 +65,7 @@ public class RoundTests : Play
     }
 
     [Fact]
-    public void J16_PauseShowsItsPanelAndTheControlsFadeOut()
+    public void PauseShowsItsPanelAndTheControlsFadeOut()
     {
         Do("tap MenuController _StartGame", "drag 0 100", "wait 0.5", "release", "wait 2");
         Assert.Equal(0.5f, Get<Image>("AttackButton").color.a, 1);
@@ -81,7 +81,7 @@ public class RoundTests : Play
     }
 
     [Fact]
-    public void J17_HelicoptersArriveAndTrafficDrives()
+    public void HelicoptersArriveAndTrafficDrives()
     {
         Do("tap MenuController _StartGame", "wait 1");
         var rotor = Object.FindObjectOfType<heli>().transform;

@@ -6,7 +6,7 @@ using Xunit;
 public class ShopTests : Play
 {
     [Fact]
-    public void J4_AnUpgradeTakesItsCostAndTheRoundUsesIt()
+    public void AnUpgradeTakesItsCostAndTheRoundUsesIt()
     {
         Do("tap ShopManager Test1", "tap ShopManager BuyItem 4", "wait 0.1");
         Assert.Equal(9800, Shop.Money);
@@ -46,7 +46,7 @@ public class ShopTests : Play
     }
 
     [Fact]
-    public void J5_ABoughtCharacterIsPickedAndPlaysInTheRound()
+    public void ABoughtCharacterIsPickedAndPlaysInTheRound()
     {
         Do("tap ShopManager Test1", "tap ShopManager _ChangeSelected 1", "tap ShopManager _BuyNewModel");
         Assert.Equal(9500, Shop.Money);
@@ -87,7 +87,7 @@ public class ShopTests : Play
     }
 
     [Fact]
-    public void J7_ALostRoundLeavesItsRecordsInTheShop()
+    public void ALostRoundLeavesItsRecordsInTheShop()
     {
         Drown();
         int distance = (int)GameController.Instance.levelStats.distance, time = (int)Player.totalTime;

@@ -6,7 +6,7 @@ using Xunit;
 public class WreckTests : Play
 {
     [Fact]
-    public void J1_TheMenuOpensOnTheShopOnlyAfterARoundLeftForIt()
+    public void TheMenuOpensOnTheShopOnlyAfterARoundLeftForIt()
     {
         Engine.Reset();
         PlayerPrefs.SetInt("inShop", 1);
@@ -19,7 +19,7 @@ public class WreckTests : Play
     }
 
     [Fact]
-    public void J10_RunningIntoTheBuildingThreeTimesWrecksIt()
+    public void RunningIntoTheBuildingThreeTimesWrecksIt()
     {
         Do("tap MenuController _StartGame", "drag 0 100", "wait 0.8");
         var building = Get<build>("Building");
@@ -38,7 +38,7 @@ public class WreckTests : Play
     }
 
     [Fact]
-    public void J11_ACoinFromAWreckSpinsAndIsPickedUp()
+    public void ACoinFromAWreckSpinsAndIsPickedUp()
     {
         Random.InitState(6);
         WreckTheBuilding();
@@ -57,7 +57,7 @@ public class WreckTests : Play
 public class ChaserTests : Play
 {
     [Fact]
-    public void J9_AttacksKillATouchingEnemyForEgg()
+    public void AttacksKillATouchingEnemyForEgg()
     {
         WreckTheBuilding();
         Do("wait 3", "tap Player Attack", "wait 0.5");
@@ -75,7 +75,7 @@ public class ChaserTests : Play
     }
 
     [Fact]
-    public void J12_AChickBitesThePlayersAttackers()
+    public void AChickBitesThePlayersAttackers()
     {
         Do("tap MenuController _StartGame", "drag 0 -100", "wait 1.5", "release", "wait 0.4", "tap Player BtnEgg", "drag 0 100", "wait 6");
         var chick = Assert.Single(Player.chicksin);
@@ -84,16 +84,16 @@ public class ChaserTests : Play
     }
 
     [Fact]
-    public void J13_FightersChaseAndBiteThePlayer()
+    public void FightersChaseAndBiteThePlayer()
     {
         WreckTheBuilding();
         Assert.Equal(Vector3.one, GameObject.Find("Heart").transform.localScale);
         Do("wait 3");
         Assert.Equal(3, Player.attakers.Count);
         // Each bite takes 5.
-        Assert.True(Player.health < 100);
-        Assert.Equal(0, (100 - Player.health) % 5);
-        Assert.Equal(Player.health / 100, Get<Image>("HealthBar").fillAmount);
+        Assert.True(Player.health < Player.healthMax);
+        Assert.Equal(0, (Player.healthMax - Player.health) % 5);
+        Assert.Equal(Player.health / Player.healthMax, Get<Image>("HealthBar").fillAmount);
         Assert.True(Get<Image>("DamageOverlay").color.a > 0);
         Assert.True(GameObject.Find("Heart").transform.localScale.x > 1);
     }
@@ -111,7 +111,7 @@ public class ChaserTests : Play
     }
 
     [Fact]
-    public void J15_AHitAfterACleanRunCompletesTheNoDamageChallengeUnlessItWasSkipped()
+    public void AHitAfterACleanRunCompletesTheNoDamageChallengeUnlessItWasSkipped()
     {
         WreckTheBuilding();
         Do("wait 3");
@@ -121,12 +121,12 @@ public class ChaserTests : Play
         Random.InitState(0);
         WreckTheBuilding();
         Do("wait 3");
-        Assert.True(Player.health < 100);
+        Assert.True(Player.health < Player.healthMax);
         Assert.False(GameController.Instance.selectedChallenges[0].isCompleted);
     }
 
     [Fact]
-    public void J10_PropsFallAWreckedCarStopsAndChasersKeepTheirCap()
+    public void PropsFallAWreckedCarStopsAndChasersKeepTheirCap()
     {
         WreckTheBuilding();
         var gc = GameController.Instance;

@@ -163,14 +163,8 @@ public class shopManager : MonoBehaviour
 
 	public void _EnterInShop(){
 
+		// Selects the picked model again, which also sets its price tag.
 		_ChangeSelected (idModel - idModelSelected);
-
-		if (boughtModels [idModel] == true) {
-			price.SetActive (false);
-		} else {
-			price.SetActive (true);
-		}
-	
 	}
 
 	/// <summary>
